@@ -39,15 +39,14 @@ public class playerLook : MonoBehaviour
 
         if (xAxisClamp > maxXAxisAngle)
         {
+            // Turning only up to the limit keeps the real rotation in step with the clamped total.
+            mouseY -= xAxisClamp - maxXAxisAngle;
             xAxisClamp = maxXAxisAngle;
-            // Dropping this frame's pitch at the limit keeps the real rotation in step with the
-            // clamped total.
-            mouseY = 0;
         }
         else if (xAxisClamp < minXAxisAngle) 
         {
+            mouseY -= xAxisClamp - minXAxisAngle;
             xAxisClamp = minXAxisAngle;
-            mouseY = 0;
         }
 
         transform.Rotate(Vector3.left * mouseY);

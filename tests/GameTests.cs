@@ -70,4 +70,76 @@ public class GameTests
         scene.Command("quit");
         Assert.True(scene.quit);
     }
+
+    [Fact]
+    public void WalkAndSprintAlongTheFacingAndSlowWhileAiming()
+    {
+        Scene scene = Hosting();
+        Transform body = scene.localPlayer.transform;
+        scene.Command("60 Vertical=1");
+        Assert.Equal(6, body.position.z, 3);
+        scene.Command("60 Vertical=1 LeftShift");
+        Assert.Equal(15, body.position.z, 3);
+        scene.Command("1 Mouse1");
+        scene.Command("60 Vertical=1 LeftShift Mouse1");
+        Assert.Equal(19.5, body.position.z, 3);
+        scene.Command("1 MouseX=90");
+        scene.Command("60 Vertical=1");
+        Assert.Equal(6, body.position.x, 3);
+        Assert.Equal(19.5, body.position.z, 3);
+    }
+
+    [Fact]
+    public void JumpRisesAndLandsWithoutASecondJumpInTheAir()
+    {
+        Scene scene = Hosting();
+        CharacterController controller = scene.localPlayer.GetComponent<CharacterController>();
+        scene.Command("10 Space");
+        Assert.True(controller.transform.position.y > 1);
+        Assert.Equal(90, controller.slopeLimit);
+        scene.Command("1");
+        scene.Command("1 Space");
+        scene.Command("30");
+        Assert.Equal(0, controller.transform.position.y);
+        Assert.Equal(45, controller.slopeLimit);
+    }
+
+    [Fact]
+    public void LookTurnsTheBodyAndPitchesTheCameraUpToItsLimits()
+    {
+        Scene scene = Hosting();
+        Transform camera = scene.localPlayer.GetComponentInChildren<Camera>().transform;
+        scene.Command("1 MouseX=30");
+        Assert.Equal(30, scene.localPlayer.transform.eulerAngles.y, 3);
+        scene.Command("2 MouseY=60");
+        Assert.Equal(-90, camera.eulerAngles.x, 3);
+        scene.Command("3 MouseY=-60");
+        Assert.Equal(90, camera.eulerAngles.x, 3);
+        Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+    }
+
+    [Fact]
+    public void AimBringsTheGunToItsMarkerAndZoomsUntilReleased()
+    {
+        Scene scene = Hosting();
+        gunController gun = scene.localPlayer.GetComponentInChildren<gunController>();
+        Camera camera = scene.localPlayer.GetComponentInChildren<Camera>();
+        scene.Command("300 Mouse1");
+        Assert.Equal(gun.aimMarker.position, gun.transform.position);
+        Assert.Equal(gun.minFOV, camera.fieldOfView, 2);
+        scene.Command("300");
+        Assert.Equal(gun.sideMarker.position, gun.transform.position);
+        Assert.Equal(60, camera.fieldOfView, 2);
+    }
+
+    [Fact]
+    public void SkyChangesWithinItsHeights()
+    {
+        Scene scene = new Scene();
+        Vector3[] before = scene.sky.GetComponent<MeshFilter>().mesh.vertices;
+        scene.Command("120");
+        Vector3[] after = scene.sky.GetComponent<MeshFilter>().mesh.vertices;
+        Assert.NotEqual(before, after);
+        Assert.All(after, v => Assert.InRange(v.y, scene.sky.minHigh, scene.sky.maxHigh));
+    }
 }
