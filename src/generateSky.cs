@@ -71,7 +71,7 @@ public class generateSky : MonoBehaviour
         vertex.Clear();
         // The list is rebuilt from the mesh every frame, so the Clear on the line before has no
         // lasting effect.
-        vertex = filter.mesh.vertices.OfType<Vector3>().ToList();
+        vertex = filter.mesh.vertices.ToList();
         int count = 0;
         for (int i = 0; i < gridSize; i++)
         {
@@ -148,8 +148,7 @@ public class generateSky : MonoBehaviour
 
     void Generate()
     {
-        vertex = new List<Vector3>();
-        vertex = filter.mesh.vertices.OfType<Vector3>().ToList();
+        vertex = filter.mesh.vertices.ToList();
         int count = 0;
         for (int i = 0; i < gridSize; i++)
         {
