@@ -18,12 +18,12 @@ public class PlayerManager : NetworkBehaviour
         Debug.Log(localPlayer);
         // Needs a child MeshRenderer named exactly "playerBody"; without it playerBody stays null
         // and the enabled calls below throw.
-        foreach (MeshRenderer children in GetComponentsInChildren<MeshRenderer>())
+        foreach (MeshRenderer child in GetComponentsInChildren<MeshRenderer>())
         {
-            if (children.gameObject.name == "playerBody")
+            if (child.gameObject.name == "playerBody")
             {
                 Debug.Log("found");
-                playerBody = children;
+                playerBody = child;
                 break;
             }
         }
